@@ -96,7 +96,10 @@ public static class Scenes
 
         // Prefabs wait under an inactive holder, out of play; their clones are roots.
         Transform prefabs = Obj("Prefabs", null, active: false).transform;
+        // Challenge 0's player counts its own stars; the others' stars count themselves.
         GameObject star = Body("Star", prefabs, "Star", 0, 0, true);
+        GameObject collected = Body("Star", prefabs, "Star", 0, 0, true);
+        collected.AddComponent<Star>();
         gm.Games = Enumerable.Range(0, 6).Select(i => Obj("Game" + i, null)).ToArray();
 
         // 0: the cat bounces; the player dodges it and collects stars.
@@ -122,7 +125,7 @@ public static class Scenes
         Enemy_Challenge_2 wave = Obj("Enemies", game).AddComponent<Enemy_Challenge_2>();
         wave.EnemyObj = target;
         wave.Count = 3;
-        wave.Star = star;
+        wave.Star = collected;
 
         // 2: the joystick moves the player between groups of enemies.
         game = gm.Games[2].transform;
@@ -135,7 +138,7 @@ public static class Scenes
         groups.EnemyObj = Body("Enemy", prefabs, "Enemy", 0, 0, true);
         groups.pointsRespawn0 = new[] { 1.5f, 0, -1.5f }.Select(y => Obj("Left", game, -2, y).transform).ToArray();
         groups.pointsRespawn1 = new[] { 1.5f, 0, -1.5f }.Select(y => Obj("Right", game, 2, y).transform).ToArray();
-        groups.Star = star;
+        groups.Star = collected;
 
         // 3: fruit is thrown from the sides; the player jumps over it.
         game = gm.Games[3].transform;
@@ -152,7 +155,7 @@ public static class Scenes
         thrower.Fruit = Body("Fruit", prefabs, "Enemy", 0, 0, false);
         thrower.Fruit.AddComponent<Rigidbody2D>();
         thrower.fruitSprite = new[] { Art("Apple"), Art("Pear") };
-        thrower.Star = star;
+        thrower.Star = collected;
 
         // 4: two enemies drift between the walls.
         game = gm.Games[4].transform;
@@ -165,7 +168,7 @@ public static class Scenes
         }
         Body("WallTop", game, "Wall", 0, 3, true);
         Body("WallBottom", game, "Wall", 0, -2, true);
-        Obj("StarSpawner", game).AddComponent<Enemy_Challenge_5>().Star = star;
+        Obj("StarSpawner", game).AddComponent<Enemy_Challenge_5>().Star = collected;
 
         // 5: cannons shoot at the player.
         game = gm.Games[5].transform;
@@ -179,7 +182,7 @@ public static class Scenes
         bullet.AddComponent<Rigidbody2D>();
         bullet.AddComponent<BulletCh6>().BoomEffect = boom;
         Challenge_6_Manager cannons = Obj("Cannons", game).AddComponent<Challenge_6_Manager>();
-        cannons.Star = star;
+        cannons.Star = collected;
         cannons.Cannons = new GameObject[3];
         for (int i = 0; i < 3; i++)
         {

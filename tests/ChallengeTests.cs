@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class ChallengeTests : Session
@@ -103,5 +104,23 @@ public class ChallengeTests : Session
         Assert.True(Shown("Cannon1"));
         Do("wait 14.1");
         Assert.Equal("Hard", GlobalData.Difficulty);
+    }
+
+    [Fact]
+    public void EndlessStarsAreCollectedByThePlayerOrABulletAndTheBestIsKept()
+    {
+        PlayerPrefs.SetInt("OpenTypeGame1", 2);
+        PlayEndless(2);
+        Do("wait 1", "contact Player Star(Clone)", "wait 0.02");
+        Assert.Equal("1", Get<Text>("StarsTitle").text);
+        Assert.Equal(1, Get<AudioSource>("StarSound").plays);
+        Assert.False(Shown("Star(Clone)"));
+        Do("wait 1.1");
+        Assert.True(Shown("Star(Clone)"));
+        Do("contact Player Enemy", "wait 1", "click Home", "wait 0.5");
+        Assert.Equal("Stars: 1", Object.FindObjectOfType<MainManager>().StarsTitle[2].text);
+        Do("click Endless1", "wait 0.5", "click CloseTutorial", "wait 5.3", "touch 540 1500", "release", "wait 0.02");
+        Do("contact Star(Clone) Bullet", "wait 0.02");
+        Assert.Equal("1", Get<Text>("StarsTitle").text);
     }
 }
