@@ -304,7 +304,7 @@ namespace UnityEngine
 
     public class Collision2D
     {
-        public Collision2D(Collider2D collider) => this.collider = collider;
+        internal Collision2D(Collider2D collider) => this.collider = collider;
         public Collider2D collider { get; }
         public GameObject gameObject => collider.gameObject;
     }
