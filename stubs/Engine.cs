@@ -41,13 +41,13 @@ namespace UnityEngine
             pendingScene = null;
             Console.WriteLine("Scene " + name);
             Scenes[name]();
-            Behaviours(objects).ForEach(Awake);
+            Components<MonoBehaviour>(objects).ForEach(Awake);
         }
 
         public static void Frame()
         {
             now += Time.deltaTime;
-            List<MonoBehaviour> live = Behaviours(Active());
+            List<MonoBehaviour> live = Components<MonoBehaviour>(Active());
             foreach (MonoBehaviour b in live.Where(b => !b.started && Runs(b)))
             {
                 b.started = true;
@@ -83,7 +83,7 @@ namespace UnityEngine
         {
             Input.mousePosition = screenPoint;
             PointerEventData e = new PointerEventData { position = screenPoint };
-            foreach (Component c in Active().SelectMany(g => g.components).ToList())
+            foreach (Component c in Components<Component>(Active()))
             {
                 if (!fingerDown && c is IPointerDownHandler down)
                     down.OnPointerDown(e);
@@ -98,7 +98,7 @@ namespace UnityEngine
             fingerDown = false;
             fingerUp = true;
             PointerEventData e = new PointerEventData { position = Input.mousePosition };
-            foreach (IPointerUpHandler up in Active().SelectMany(g => g.components).OfType<IPointerUpHandler>().ToList())
+            foreach (IPointerUpHandler up in Components<IPointerUpHandler>(Active()))
                 up.OnPointerUp(e);
         }
 
@@ -110,8 +110,8 @@ namespace UnityEngine
             Collider2D ca = a.GetComponent<Collider2D>(), cb = b.GetComponent<Collider2D>();
             bool trigger = ca.isTrigger || cb.isTrigger;
             string message = (trigger ? "OnTrigger" : "OnCollision") + (touching ? "Enter2D" : "Exit2D");
-            Behaviours(new[] { a }).ForEach(m => Send(m, message, trigger ? cb : new Collision2D(cb)));
-            Behaviours(new[] { b }).ForEach(m => Send(m, message, trigger ? ca : new Collision2D(ca)));
+            Array.ForEach(a.GetComponents<MonoBehaviour>(), m => Send(m, message, trigger ? cb : new Collision2D(cb)));
+            Array.ForEach(b.GetComponents<MonoBehaviour>(), m => Send(m, message, trigger ? ca : new Collision2D(ca)));
         }
 
         internal static void Destroy(Object obj, float t) => doomed.Add((obj, now + t));
@@ -143,7 +143,7 @@ namespace UnityEngine
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         if (f.GetValue(c) is Object o && map.TryGetValue(o, out Object to))
                             f.SetValue(c, to);
-            Behaviours(map.Values.OfType<GameObject>()).ForEach(Awake);
+            Components<MonoBehaviour>(map.Values.OfType<GameObject>()).ForEach(Awake);
             return clone;
         }
 
@@ -199,7 +199,7 @@ namespace UnityEngine
             r.ready = r.steps.Current is WWW www ? () => www.isDone : () => now >= until - 1e-6;
         }
 
-        static List<MonoBehaviour> Behaviours(IEnumerable<GameObject> gameObjects) => gameObjects.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
+        internal static List<T> Components<T>(IEnumerable<GameObject> gameObjects) => gameObjects.SelectMany(g => g.components).OfType<T>().ToList();
 
         static bool Runs(MonoBehaviour b) => !b.destroyed && b.enabled && b.gameObject.activeInHierarchy;
 

@@ -33,7 +33,7 @@ namespace UnityEngine
             clone.transform.rotation = rotation;
             return clone;
         }
-        public static T FindObjectOfType<T>() => Engine.Active().SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() => Engine.Components<T>(Engine.Active()).FirstOrDefault();
     }
 
     public sealed class GameObject : Object
