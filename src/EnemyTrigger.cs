@@ -77,12 +77,12 @@ public class EnemyTrigger : MonoBehaviour
         }
         else
         {
-            // Set before the pause check so the attack fires at most once.
-            Death = true;
-
-
+            // Checked before Death is set, so an attack due during pause fires on resume.
             if (GlobalData.OnPause)
                 return;
+
+            // Set before game over so the attack fires at most once.
+            Death = true;
 
             FindObjectOfType<Player_Challenge_2>().GameOver();
         }

@@ -44,6 +44,14 @@ public class ChallengeTests : Session
     }
 
     [Fact]
+    public void AnAttackDueDuringThePauseEndsTheGameOnResume()
+    {
+        Play(1);
+        Do("click PauseButton", "wait 7.5", "click ClosePause", "wait 2.5");
+        Assert.True(Shown("GameOverWindow"));
+    }
+
+    [Fact]
     public void TheJoystickMovesThePlayerAndAnEnemyEndsTheGame()
     {
         Play(2);
