@@ -44,9 +44,9 @@ public class Enemy_Challenge_6 : MonoBehaviour
 		Vector3 direction = Player.position - Cannon.position;
 		direction.Normalize();
 		RotZ = Mathf.Atan2 (direction.y, direction.x) * Mathf.Rad2Deg;
-		// ZRot offsets the sprite's own angle; the parent term is the quaternion z component, not
-		// degrees.
-		Cannon.localRotation = Quaternion.Euler (0, 0, RotZ + ZRot + Cannon.parent.rotation.z);
+		// ZRot offsets the sprite's own angle; the parent's turn is taken off so the cannon aims in
+		// world space.
+		Cannon.localRotation = Quaternion.Euler (0, 0, RotZ + ZRot - Cannon.parent.eulerAngles.z);
 	}
     IEnumerator Attack () {
         // The shot follows the pose change by 0.5 s; it still fires if the game pauses in between.

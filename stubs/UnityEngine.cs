@@ -124,6 +124,7 @@ namespace UnityEngine
         }
         public Quaternion rotation { get => Quaternion.Euler(0, 0, worldAngle); set => worldAngle = value.eulerZ; }
         public Quaternion localRotation { get => Quaternion.Euler(0, 0, angle); set => angle = value.eulerZ; }
+        public Vector3 eulerAngles => new Vector3(0, 0, worldAngle);
         public Vector3 right => Turn(new Vector3(1, 0, 0));
         public Vector3 up => Turn(new Vector3(0, 1, 0));
 
