@@ -16,8 +16,11 @@ public class MyADS : MonoBehaviour
 	IEnumerator LoadImageUrl() {
 		for (int i = 0; i < wwwIcon.Length; i ++) {
 			// Icons load one at a time; each waits for its download before the next starts.
-			WWW www = new WWW (wwwIcon[i]);
+			using WWW www = new WWW (wwwIcon[i]);
 			yield return www;
+			// A failed download leaves this icon as it is and goes on to the next.
+			if (!string.IsNullOrEmpty (www.error))
+				continue;
 			// Uses a fixed 100x100 pixel region, so icons must be at least that size.
 			Sprite ImageIc1 = Sprite.Create (www.texture, new Rect (0, 0, 100, 100), new Vector2 (0.1f, 0.1f));
 			sprite[i].sprite = ImageIc1;

@@ -335,14 +335,17 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) => this.seconds = seconds;
     }
 
-    public class WWW
+    public class WWW : IDisposable
     {
+        readonly HttpClient client = new HttpClient();
         readonly Task<byte[]> download;
         public WWW(string url) => download = Task.Run(() => url.StartsWith("file://")
             ? File.ReadAllBytes(new Uri(url).LocalPath)
-            : new HttpClient().GetByteArrayAsync(url).Result);
+            : client.GetByteArrayAsync(url).Result);
         public bool isDone => download.IsCompleted;
+        public string error => download.IsFaulted ? download.Exception.InnerException.Message : null;
         public Texture2D texture => new Texture2D(download.Result);
+        public void Dispose() => client.Dispose();
     }
 
     // Kept as "key=value" lines in the file the host names (Engine.PrefsFile).
