@@ -32,7 +32,7 @@ public class Challenge_6_Manager : MonoBehaviour
 		if (SpawnStarTimer > 0) {
 			SpawnStarTimer -= Time.deltaTime;
 		} else {
-			SpawnStar = (GameObject)Instantiate (Star, new Vector2 (Random.Range (-2.0f, 2.0f), -1.33f), Quaternion.identity);
+			SpawnStar = Instantiate (Star, new Vector2 (Random.Range (-2.0f, 2.0f), -1.33f), Quaternion.identity);
 			SpawnStarTimer = 1;
 		}
 	}

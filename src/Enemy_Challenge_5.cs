@@ -29,7 +29,7 @@ public class Enemy_Challenge_5 : MonoBehaviour
 		if (SpawnStarTimer > 0) {
 			SpawnStarTimer -= Time.deltaTime;
 		} else {
-			SpawnStar = (GameObject)Instantiate (Star, new Vector2 (Random.Range (-2.0f, 2.0f), -1.33f), Quaternion.identity);
+			SpawnStar = Instantiate (Star, new Vector2 (Random.Range (-2.0f, 2.0f), -1.33f), Quaternion.identity);
 			SpawnStarTimer = 1;
 		}
 

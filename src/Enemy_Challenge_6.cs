@@ -53,7 +53,7 @@ public class Enemy_Challenge_6 : MonoBehaviour
         yield return new WaitForSeconds (0.5f);
 		camAnim.Play ("CameraShake");
 		GetComponent<AudioSource> ().Play ();
-		GameObject _bullet = (GameObject)Instantiate (Bullet, FirePos.position, FirePos.rotation);
+		GameObject _bullet = Instantiate (Bullet, FirePos.position, FirePos.rotation);
 		_bullet.GetComponent<Rigidbody2D> ().AddForce (FirePos.up * 500);
 		_bullet.transform.Rotate (0, 0, 15);
 		// Bullets that hit nothing are removed after 5 seconds.

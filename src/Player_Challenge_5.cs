@@ -26,7 +26,7 @@ public class Player_Challenge_5 : MonoBehaviour
 		// Speed is measured from the last frame's position, so the sprite faces the direction it
 		// actually moved.
 		Speed = ((Vector2)transform.position - _lastPos) / Time.deltaTime;
-		_lastPos = (Vector2)transform.position;
+		_lastPos = transform.position;
 
 		// Zero speed counts as moving left, so a standing player faces left.
 		if (Speed.x <= 0) {
