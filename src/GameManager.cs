@@ -82,7 +82,7 @@ public class GameManager : MonoBehaviour {
 		InitBackground ();
 
 		for (int i = 0; i < Games.Length; i ++) {
-			Games [i].SetActive ( i == GlobalData.StartChallenge ? true : false);
+			Games [i].SetActive (i == GlobalData.StartChallenge);
 		}
 	}
 	void InitBackground() {
@@ -100,7 +100,7 @@ public class GameManager : MonoBehaviour {
 		}
 	}
 	void VideoButtonManager() {
-		VideoButton.SetActive (GlobalData.Mode == "Challenge" ? true : false);
+		VideoButton.SetActive (GlobalData.Mode == "Challenge");
 	}
 	void RecordManager() {
 		if (GlobalData.Mode == "Challenge") {

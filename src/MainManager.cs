@@ -210,8 +210,6 @@ public class MainManager : MonoBehaviour {
 		}
 	}
 	void SetActiveChallenges(GameObject challengeObj, bool active) {
-		bool isActiveColor = true;
-
 		challengeObj.GetComponent<Button> ().interactable = active;
 
 		if (active == false) {
@@ -220,7 +218,7 @@ public class MainManager : MonoBehaviour {
 			challengeObj.transform.GetChild (2).GetComponent<Image> ().color = Color.gray;
 			// Child 5 is shown on locked challenge buttons, child 4 on locked endless buttons.
 			challengeObj.transform.GetChild (5).gameObject.SetActive (true);
-		} else if (active == isActiveColor) {
+		} else {
 			challengeObj.transform.GetChild (0).GetComponent<Image> ().color = Color.white;
 			challengeObj.transform.GetChild (1).GetComponent<Image> ().color = Color.white;
 			challengeObj.transform.GetChild (2).GetComponent<Image> ().color = Color.white;
@@ -239,8 +237,6 @@ public class MainManager : MonoBehaviour {
 		}
 	}
 	void SetActiveEndless(GameObject challengeObj, bool active) {
-		bool isActiveColor = true;
-
 		challengeObj.GetComponent<Button> ().interactable = active;
 
 		if (active == false) {
@@ -248,7 +244,7 @@ public class MainManager : MonoBehaviour {
 			challengeObj.transform.GetChild (1).GetComponent<Image> ().color = Color.gray;
 			challengeObj.transform.GetChild (2).GetComponent<Image> ().color = Color.gray;
 			challengeObj.transform.GetChild (4).gameObject.SetActive (true);
-		} else if (active == isActiveColor) {
+		} else {
 			challengeObj.transform.GetChild (0).GetComponent<Image> ().color = Color.white;
 			challengeObj.transform.GetChild (1).GetComponent<Image> ().color = Color.white;
 			challengeObj.transform.GetChild (2).GetComponent<Image> ().color = Color.white;

@@ -22,8 +22,7 @@ public class MyADS : MonoBehaviour
 			if (!string.IsNullOrEmpty (www.error))
 				continue;
 			// Uses a fixed 100x100 pixel region, so icons must be at least that size.
-			Sprite ImageIc1 = Sprite.Create (www.texture, new Rect (0, 0, 100, 100), new Vector2 (0.1f, 0.1f));
-			sprite[i].sprite = ImageIc1;
+			sprite[i].sprite = Sprite.Create (www.texture, new Rect (0, 0, 100, 100), new Vector2 (0.1f, 0.1f));
 		}
 	}
 
