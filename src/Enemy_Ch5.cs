@@ -96,7 +96,7 @@ public class Enemy_Ch5 : MonoBehaviour
         {
             // Velocity is zeroed, not the body type changed, since Move rewrites velocity every
             // frame anyway.
-            rb.velocity = new Vector2(0, 0);
+            rb.velocity = Vector2.zero;
             return;
         }
 
